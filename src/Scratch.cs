@@ -134,8 +134,8 @@ public class Scratch : MonoBehaviour
 					{
 						isMoving = true;
 						
-						// CalculateSign reads signTouch before it is reassigned below, so it uses
-						// the previous Moved touch.
+						// CalculateSign reads signTouch, so it is set to this touch first.
+						signTouch = touch;
 						CalculateSign();
 						
 						float dist = touch.deltaPosition.magnitude;	// distance
@@ -143,7 +143,6 @@ public class Scratch : MonoBehaviour
 						spd = dist / Time.deltaTime;
 						
 						moveSpeed = spd * 0.005f;
-						signTouch = touch;
 					}
 				}
 				else if (touch.phase == TouchPhase.Stationary)

@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The scenes share the engine's static world.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Tests
+{
+	readonly StringWriter output = new StringWriter();
+
+	public Tests()
+	{
+		Console.SetOut(output);
+		Time.timeScale = 1;
+	}
+
+	static void Play(string scene, params string[] commands)
+	{
+		Program.Open(scene);
+		foreach(string command in commands)
+			Program.Command(command);
+	}
+
+	static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	static bool Shown(string name)
+	{
+		return GameObject.Find(name);
+	}
+
+	static AudioSource Loop
+	{
+		get { return AudioPlayer.Instance.loopSoundSource; }
+	}
+
+	int Printed(string text)
+	{
+		return Regex.Matches(output.ToString(), Regex.Escape(text)).Count;
+	}
+
+	// Job 1: sounds
+	[Fact]
+	public void SoundsPlayFromResources()
+	{
+		Play("dj");
+		AudioPlayer player = AudioPlayer.Instance;
+		GameDJ dj = GameDJ.Instance;
+		player.PlaySound(dj.scratchSounds[1]);
+		player.PlayLoopSound(dj.trackSounds[0]);
+		AudioSource beat = player.PlayLoopSound(dj.beatSounds[1], 0, "x");
+		player.MuteSounds(true);
+		player.SetLoopPitch(1.5f);
+		player.SetLoopVolume(0.5f);
+
+		Assert.Equal(1, Printed("sound: scratch1 (one-shot)"));
+		Assert.True(Loop.isPlaying && Loop.loop);
+		Assert.Equal("track0", Loop.clip.name);
+		Assert.Equal("beat1", Find<AudioSource>("LoopSoundObject_x").clip.name);
+		Assert.True(player.oneShotSoundsSource.mute && Loop.mute);
+		Assert.Equal(1.5f, Loop.pitch);
+		Assert.Equal(0.5f, Loop.volume);
+		Assert.Equal(0.5f, beat.volume);
+		player.StopLoopSound("x");
+		Assert.False(Shown("LoopSoundObject_x"));
+	}
+
+	[Fact]
+	public void DelayedLoopStartsAfterItsDelayUnlessStopped()
+	{
+		Play("dj");
+		AudioPlayer.Instance.PlayLoopSound(GameDJ.Instance.trackSounds[2], 0.5f);
+		Program.Command("wait 0.3");
+		Assert.False(Loop.isPlaying);
+		Program.Command("wait 0.3");
+		Assert.Equal("track2", Loop.clip.name);
+
+		AudioPlayer.Instance.StopLoopSound();
+		AudioPlayer.Instance.PlayLoopSound(GameDJ.Instance.trackSounds[1], 0.5f);
+		AudioPlayer.Instance.StopLoopSound();
+		Program.Command("wait 1");
+		Assert.False(Loop.isPlaying);
+	}
+
+	[Fact]
+	public void UnknownClipOnlyWarns()
+	{
+		Play("dj");
+		AudioClip unknown = new AudioClip { name = "nowhere" };
+		AudioPlayer.Instance.PlaySound(unknown);
+		Assert.Null(AudioPlayer.Instance.PlayLoopSound(unknown, 0, "x"));
+		Assert.Equal(2, Printed("Warning: Can't find audioclip with name : nowhere"));
+		Assert.Equal(0, Printed("sound:"));
+		Assert.False(Shown("LoopSoundObject_x"));
+	}
+
+	// Job 2: the DJ deck
+	[Fact]
+	public void DeckPlaysSongAndBeatAtTheSlidersVolumes()
+	{
+		Play("dj", "GameDJ OpenPlayList", "Song1 OnClick", "Beat0 OnClick", "drag SongVolume 0.7", "drag BeatsVolume 0.4");
+		Assert.Equal("track1", Loop.clip.name);
+		Assert.Equal("disc1", Find<UI2DSprite>("Disc").sprite2D.name);
+		Assert.Equal("songOn", Find<UI2DSprite>("Song1").sprite2D.name);
+		Assert.Equal("beatOn", Find<UI2DSprite>("Beat0").sprite2D.name);
+		Assert.Equal(0.7f, Loop.volume);
+		AudioSource beat = Find<AudioSource>("LoopSoundObject_beat");
+		Assert.Equal("beat0", beat.clip.name);
+		Assert.Equal(0.4f, beat.volume);
+
+		Play("dj", "GameDJ OpenPlayList", "Song1 OnClick", "Beat0 OnClick", "GameDJ ClosePlayList", "GameDJ OpenHelp");
+		Assert.True(Shown("Help") && !Shown("Game") && !Shown("Song1"));
+		Program.Command("GameDJ CloseHelp");
+		Program.Command("GameDJ StopTrack");
+		Assert.True(Shown("Game") && !Shown("Help") && !Shown("SongContainer"));
+		Assert.False(Loop.isPlaying || Shown("LoopSoundObject_beat"));
+	}
+
+	[Fact]
+	public void SongsAndBeatsReplaceEachOther()
+	{
+		Play("dj", "GameDJ OpenPlayList", "Song0 OnClick", "Song1 OnClick", "Beat0 OnClick", "Beat1 OnClick");
+		Assert.Equal("track1", Loop.clip.name);
+		Assert.Equal("songOff", Find<UI2DSprite>("Song0").sprite2D.name);
+		Assert.Equal("beat1", Find<AudioSource>("LoopSoundObject_beat").clip.name);
+		Assert.Equal("beatOff", Find<UI2DSprite>("Beat0").sprite2D.name);
+		Assert.Single(GameObject.Find("AudioPlayer").transform);
+
+		Program.Command("Song1 OnClick");
+		Assert.False(Loop.isPlaying || Shown("SongContainer"));
+		Assert.Null(GameDJ.Instance.currentSong);
+	}
+
+	[Fact]
+	public void BackgroundAndLockedSongFollowTheSavedState()
+	{
+		Play("dj", "pref GameDJIndex 1", "GameDJ CloseHelp");
+		Assert.Equal("background1", Find<UI2DSprite>("Background").sprite2D.name);
+		PlayerPrefs.SetInt("GameDJIndex", 0);
+
+		Program.Command("GameDJ OpenPlayList");
+		Assert.False(Shown("Song2"));
+		GameDJ.Instance.songScripts[2].lockitem.available = true;
+		Program.Command("GameDJ CloseHelp");
+		Program.Command("Song2 OnClick");
+		Assert.Equal("track2", Loop.clip.name);
+	}
+
+	// Job 3: scratching the disc
+	[Fact]
+	public void DragScratchesTheDisc()
+	{
+		Play("dj", "GameDJ OpenPlayList", "Song1 OnClick", "touch moved 900 300 0 12");
+		Scratch disc = Find<Scratch>("Disc");
+		Assert.Equal(1, Printed("sound: scratch2"));
+		Assert.Equal(-1, disc.sign);
+
+		Play("dj", "GameDJ OpenPlayList", "Song1 OnClick", "touch moved 900 300 0 12", "touch stationary 900 312", "wait 1", "touch moved 900 312 0 -12");
+		disc = Find<Scratch>("Disc");
+		Assert.Equal(1, Printed("sound: scratch0"));
+		Assert.Equal(1, disc.sign);
+		Assert.Equal(3.6f, disc.moveSpeed, 3);
+	}
+
+	[Fact]
+	public void DiscTurnsOnlyUnderAFingerOnIt()
+	{
+		Play("dj", "GameDJ OpenPlayList", "Song1 OnClick", "touch moved 100 100 0 -12");
+		Scratch disc = Find<Scratch>("Disc");
+		Assert.Equal(0, Printed("sound: scratch"));
+		Assert.False(disc.isMoving);
+
+		Program.Command("touch moved 900 300 0 -12");
+		Assert.Equal(1, disc.sign);
+		Program.Command("touch stationary 900 288");
+		float angle = disc.transform.angle;
+		Program.Command("wait 0.5");
+		Assert.Equal(angle, disc.transform.angle);
+		Program.Command("touch ended 900 288");
+		Assert.NotEqual(angle, disc.transform.angle);
+		Assert.True(disc.sign == 1 && disc.moveSpeed == 1);
+	}
+}
