@@ -77,7 +77,7 @@ public class GameDubsteb2 : MonoBehaviour
 	public GameObject[]				backGrounds;
 
 	/// <summary>
-	/// Only Short and LoopHold have entries; looking up any other type throws KeyNotFoundException.
+	/// Short and Long play the one-shot sounds; LoopHold and LoopToggle the loop sounds.
 	/// </summary>
 	SortedList<ButtonType, AudioClip[]> currentSounds = new SortedList<ButtonType, AudioClip[]>();
 
@@ -116,7 +116,9 @@ public class GameDubsteb2 : MonoBehaviour
 	void InitAwake()
 	{
 		currentSounds.Add(ButtonType.Short,oneshotSounds);
+		currentSounds.Add(ButtonType.Long,oneshotSounds);
 		currentSounds.Add(ButtonType.LoopHold,loopSounds);
+		currentSounds.Add(ButtonType.LoopToggle,loopSounds);
 	}
 
 	public AudioClip[] GetSoundsByType(ButtonType type)

@@ -185,4 +185,80 @@ public class Tests
 		Assert.NotEqual(angle, disc.transform.angle);
 		Assert.True(disc.sign == 1 && disc.moveSpeed == 1);
 	}
+
+	// Job 4: the drum kit
+	[Fact]
+	public void DrumPadsPlay()
+	{
+		Play("drumkit", "Pad0 OnPress true", "Pad0 OnPress false", "Pad1 OnPress true", "Pad1 OnPress false", "Pad2 OnPress true", "Pad3 OnPress true");
+		Assert.Equal(1, Printed("sound: kick (one-shot)"));
+		Assert.Equal(1, Printed("sound: snare (one-shot)"));
+		Assert.Equal("hihat", Find<AudioSource>("LoopSoundObject_LoopToggle_2").clip.name);
+		Assert.Equal("crash", Find<AudioSource>("LoopSoundObject_LoopHold_3").clip.name);
+		Assert.Equal(Color.white, Find<UI2DSprite>("Pad3").color);
+	}
+
+	[Fact]
+	public void DrumPadsLatchToggleHoldAndLight()
+	{
+		Play("drumkit", "Pad0 OnPress true", "Pad0 OnPress true");
+		Assert.Equal(1, Printed("sound: kick"));
+		Assert.Equal(Color.white, Find<UI2DSprite>("Pad0").color);
+		Program.Command("Pad0 OnPress false");
+		Program.Command("Pad0 OnPress true");
+		Assert.Equal(2, Printed("sound: kick"));
+
+		Play("drumkit", "Pad2 OnPress true", "Pad2 OnPress false", "Pad3 OnPress true", "Pad3 OnPress false");
+		Assert.Equal("padActive", Find<Renderer>("Pad2").material.name);
+		Assert.False(Shown("LoopSoundObject_LoopHold_3"));
+		Assert.NotEqual(Color.white, Find<UI2DSprite>("Pad3").color);
+		Program.Command("Pad2 OnPress true");
+		Assert.False(Shown("LoopSoundObject_LoopToggle_2"));
+		Assert.Equal("padDefault", Find<Renderer>("Pad2").material.name);
+	}
+
+	// Job 5: the dubstep pad board
+	[Fact]
+	public void DubstepPadsPlay()
+	{
+		Play("dubstep", "Pad0 OnPress true", "Pad1 OnPress true", "Pad2 OnPress true", "Pad3 OnPress true");
+		Assert.Equal(1, Printed("sound: dub_shot0"));
+		Assert.Equal(1, Printed("sound: dub_shot1"));
+		Assert.Equal("padActive", Find<UI2DSprite>("Pad0").sprite2D.name);
+		Assert.Equal(Color.white, Find<UI2DSprite>("Pad1").color);
+		Assert.Equal("dub_loop1", Find<AudioSource>("LoopSoundObject_LoopToggle_1").clip.name);
+		Program.Command("Pad0 OnPress false");
+		Assert.Equal("padDefault", Find<UI2DSprite>("Pad0").sprite2D.name);
+	}
+
+	[Fact]
+	public void DubstepToggleStopsOtherLoopsAndHelpDimsThem()
+	{
+		Play("dubstep", "Pad2 OnPress true", "Pad3 OnPress true", "Pad3 OnPress false", "Pad4 OnPress true");
+		Assert.False(Shown("LoopSoundObject_LoopHold_0") || Shown("LoopSoundObject_LoopToggle_1"));
+		Assert.NotEqual(Color.white, Find<UI2DSprite>("Pad3").color);
+		AudioSource loop = Find<AudioSource>("LoopSoundObject_LoopToggle_2");
+		Program.Command("GameDubsteb2 ShowLevelHelp");
+		Assert.True(Shown("Help"));
+		Assert.Equal(0.25f, loop.volume);
+		Assert.Equal(0.25f, Loop.volume);
+		Program.Command("GameDubsteb2 CloseLevelHelp");
+		Assert.False(Shown("Help"));
+		Assert.Equal(1f, loop.volume);
+	}
+
+	[Fact]
+	public void GridTakesSetGridSizeOnTheThirdFrameAfterOpen()
+	{
+		Play("dubstep", "GameDubsteb2 Open");
+		UIGrid grid = Find<UIGrid>("Grid");
+		World.Frame(Program.frame);
+		Assert.Equal(200f, grid.cellWidth);
+		World.Frame(Program.frame);
+		Assert.Equal(230f, grid.cellWidth);
+		Assert.Equal(150f, grid.cellHeight);
+		foreach(string pad in new[] { "Pad0", "Pad2", "Pad4" })
+			Assert.Equal((200, 120), (Find<UIWidget>(pad).width, Find<UIWidget>(pad).height));
+		Assert.Equal(920f, GameObject.Find("Pad4").transform.localPosition.x);
+	}
 }
