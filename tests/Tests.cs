@@ -261,4 +261,58 @@ public class Tests
 			Assert.Equal((200, 120), (Find<UIWidget>(pad).width, Find<UIWidget>(pad).height));
 		Assert.Equal(920f, GameObject.Find("Pad4").transform.localPosition.x);
 	}
+
+	// Job 6: the hero game's select screen
+	[Fact]
+	public void SelectOpensTheGameOnTheChosenItemAndMode()
+	{
+		Play("select");
+		Assert.True(Shown("Game") && !Shown("Select") && !Shown("End"));
+		Assert.Equal((0, 4), (GameHero.Instance.itemIndex, GameHero.Instance.mode));
+
+		Play("select", "IngameSelect ShowSelect", "IngameSelect SwitchLeft");
+		Assert.True(Shown("Item2") && !Shown("Item0"));
+		Program.Command("IngameSelect SwitchRight");
+		Assert.True(Shown("Item0") && !Shown("Item2"));
+		Program.Command("IngameSelect SwitchRight");
+		Program.Command("IngameSelect Next");
+		Program.Command("IngameSelect SetMode 2");
+		Assert.Equal((1, 2), (GameHero.Instance.itemIndex, GameHero.Instance.mode));
+		Assert.True(Shown("Game") && !Shown("Select"));
+	}
+
+	[Fact]
+	public void BackReturnsToContainer0BeforeAskingForTheMenu()
+	{
+		Play("select", "IngameSelect ShowSelect", "IngameSelect Next", "IngameSelect BtnBack");
+		Assert.True(Shown("Container0") && !Shown("Container1"));
+		Assert.Equal(0, Printed("'menu'"));
+		Program.Command("IngameSelect BtnBack");
+		Assert.Equal(1, Printed("Error: Scene 'menu' couldn't be loaded"));
+		Assert.True(Shown("Container0"));
+	}
+
+	// Jobs 7 and 8: the popup's buttons
+	[Fact]
+	public void PopupLinksOpenTheirAddressAndCloseHidesThePopup()
+	{
+		Play("select", "StoreLink OnClick");
+		Assert.Equal(1, Printed("open URL: market://"));
+		Assert.True(Shown("StoreLink") && !Shown("PcLink"));
+		Program.Command("Close OnClick");
+		Assert.False(Shown("Popup"));
+	}
+
+	// Job 9: particles while paused
+	[Fact]
+	public void ParticlesGoOnOnlyWhilePaused()
+	{
+		Play("select", "wait 1");
+		ParticleSystem sparkles = Find<ParticleSystem>("Sparkles");
+		Assert.Equal(0f, sparkles.time);
+		Assert.Equal(1, Find<ParticleSystemRenderer>("Sparkles").sortingOrder);
+		Program.Command("timescale 0.005");
+		Program.Command("wait 1");
+		Assert.Equal(1f, sparkles.time, 1);
+	}
 }
