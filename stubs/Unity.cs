@@ -174,8 +174,11 @@ namespace UnityEngine
 		/// </summary>
 		public void SendMessage(string methodName, object value = null)
 		{
+			bool received = false;
 			foreach(MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
-				World.Call(behaviour, methodName, value);
+				received |= World.Call(behaviour, methodName, value);
+			if(!received)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
@@ -198,7 +201,6 @@ namespace UnityEngine
 				(parentTransform is null ? World.roots : parentTransform.children).Remove(this);
 				parentTransform = value;
 				(value is null ? World.roots : value.children).Add(this);
-				World.Wake(gameObject);
 			}
 		}
 
@@ -312,7 +314,7 @@ namespace UnityEngine
 		/// <summary>
 		/// As in Unity, an exception in a script is logged and the game goes on.
 		/// </summary>
-		internal static void Call(MonoBehaviour behaviour, string methodName, object value = null)
+		internal static bool Call(MonoBehaviour behaviour, string methodName, object value = null)
 		{
 			MethodInfo method = behaviour.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			try
@@ -323,6 +325,7 @@ namespace UnityEngine
 			{
 				Debug.LogError((e.InnerException ?? e).ToString());
 			}
+			return method != null;
 		}
 	}
 }
