@@ -31,10 +31,11 @@ public static class Scenes
 		return Make(name, parent, active).AddComponent<T>();
 	}
 
+	static readonly AudioClip[] sounds = Resources.LoadAll("Sounds").Cast<AudioClip>().ToArray();
+
 	static AudioClip[] Clips(params string[] names)
 	{
-		AudioClip[] clips = Resources.LoadAll("Sounds").Cast<AudioClip>().ToArray();
-		return names.Select(name => clips.First(clip => clip.name == name)).ToArray();
+		return names.Select(name => sounds.First(clip => clip.name == name)).ToArray();
 	}
 
 	static Sprite Art(string name)
