@@ -64,8 +64,7 @@ public class SoundButtonDrumKit : MonoBehaviour
 		if (!clicked && isPress)
 		{
 			clicked = true;
-			// type 0 is ButtonType.Short.
-			if(type == 0 || type == ButtonType.Long)
+			if(type == ButtonType.Short || type == ButtonType.Long)
 			{
 				aScript.PlaySound(currentClip);
 			}

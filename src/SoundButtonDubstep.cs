@@ -74,8 +74,7 @@ public class SoundButtonDubstep : MonoBehaviour
 		if (!clicked && isPress)
 		{
 			clicked = true;
-			// type 0 is ButtonType.Short.
-			if(type == 0 || type == ButtonType.Long)
+			if(type == ButtonType.Short || type == ButtonType.Long)
 			{
 				aScript.PlaySound(currentClip);
 			}
