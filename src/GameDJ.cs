@@ -39,8 +39,8 @@ public class GameDJ : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
-		// -1 keeps the screen from dimming or sleeping while this scene is open.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen from dimming or sleeping while this scene is open.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		// Volume is applied only when a slider drag ends, not on every value change.
 		songVolumeSlider.onDragFinished += UpdateSongVolume;

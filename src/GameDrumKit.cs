@@ -11,8 +11,7 @@ public class GameDrumKit : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
-		// -1 keeps the screen awake.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 
 	/// <summary>

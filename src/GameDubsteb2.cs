@@ -88,7 +88,7 @@ public class GameDubsteb2 : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		// oneshotSounds and loopSounds are serialized, so they are already set when Awake
 		// registers them.

@@ -177,6 +177,11 @@ namespace UnityEngine
 		public const int height = 720;
 	}
 
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+	}
+
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, int> ints = new Dictionary<string, int>();
