@@ -20,7 +20,7 @@ public class Scratch : MonoBehaviour
 	public Touch  		signTouch;
 	
 	string				direction;
-	string				lastDireciton;
+	string				lastDirection;
 	
 	bool				canChange;
 
